@@ -1,0 +1,42 @@
+// Stand-in for Unity's attributes and small enums used by the scripts.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage (AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+
+	[AttributeUsage (AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+
+		public RequireComponent (Type requiredComponent) {
+			m_Type0 = requiredComponent;
+		}
+
+		public RequireComponent (Type requiredComponent, Type requiredComponent2) {
+			m_Type0 = requiredComponent;
+			m_Type1 = requiredComponent2;
+		}
+
+		public RequireComponent (Type requiredComponent, Type requiredComponent2, Type requiredComponent3) {
+			m_Type0 = requiredComponent;
+			m_Type1 = requiredComponent2;
+			m_Type2 = requiredComponent3;
+		}
+	}
+
+	public enum Space { World, Self }
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+}

@@ -1,0 +1,57 @@
+// Stand-in for Unity's UnityEngine.Color: plain RGBA floats, no engine.
+using System;
+using System.Globalization;
+
+namespace UnityEngine {
+
+	public struct Color : IEquatable<Color> {
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color (float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
+
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
+		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
+		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
+		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+
+		public static Color Lerp (Color a, Color b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
+		public static Color LerpUnclamped (Color a, Color b, float t) {
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
+		public static Color operator + (Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
+		public static Color operator - (Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
+		public static Color operator * (Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
+		public static Color operator * (Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
+		public static Color operator * (float d, Color x) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
+		public static Color operator / (Color x, float d) { return new Color(x.r / d, x.g / d, x.b / d, x.a / d); }
+
+		// Unity compares colours as 4-vectors, with the same small tolerance as Vector3.
+		public static bool operator == (Color x, Color y) {
+			float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
+			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+		}
+		public static bool operator != (Color x, Color y) { return !(x == y); }
+
+		public bool Equals (Color other) { return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a); }
+		public override bool Equals (object other) { return other is Color c && Equals(c); }
+		public override int GetHashCode () { return HashCode.Combine(r, g, b, a); }
+
+		public override string ToString () { return ToString("F3"); }
+		public string ToString (string format) {
+			CultureInfo c = CultureInfo.InvariantCulture;
+			return "RGBA(" + r.ToString(format, c) + ", " + g.ToString(format, c) + ", " + b.ToString(format, c) + ", " + a.ToString(format, c) + ")";
+		}
+	}
+}
