@@ -1,0 +1,56 @@
+// Stand-in for Unity's LayerMask. There are no project settings, so NameToLayer knows Unity's
+// built-in layers and gives each new name the next free layer from 8, kept for the whole process.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		static readonly Dictionary<string, int> layers = new Dictionary<string, int> {
+			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
+		};
+		static int nextLayer = 8;
+
+		int mask;
+
+		public int value {
+			get { return mask; }
+			set { mask = value; }
+		}
+
+		public static implicit operator int (LayerMask m) {
+			return m.mask;
+		}
+
+		public static implicit operator LayerMask (int value) {
+			LayerMask m = new LayerMask ();
+			m.mask = value;
+			return m;
+		}
+
+		public static int NameToLayer (string layerName) {
+			int layer;
+			if (!layers.TryGetValue (layerName, out layer)) {
+				if (nextLayer > 31)
+					return -1;
+				layer = layers [layerName] = nextLayer++;
+			}
+			return layer;
+		}
+
+		public static string LayerToName (int layer) {
+			foreach (KeyValuePair<string, int> pair in layers)
+				if (pair.Value == layer)
+					return pair.Key;
+			return "";
+		}
+
+		public static int GetMask (params string[] layerNames) {
+			int m = 0;
+			foreach (string name in layerNames)
+				if (NameToLayer (name) >= 0)
+					m |= 1 << NameToLayer (name);
+			return m;
+		}
+	}
+}
