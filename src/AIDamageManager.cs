@@ -28,6 +28,7 @@ public class AIDamageManager : MonoBehaviour
 			onFireParticle.Stop();
 
 		aiController = GetComponent<PlaneAIController>();
+		onHitting = false;
 		// The first call caches the renderer's material; later calls put it back in case a hit
 		// flash left the hit material on.
 		if(firstInit)

@@ -14,6 +14,7 @@ public class AdmobManager : MonoBehaviour {
 
         // Sets this to not be destroyed when reloading scene
         DontDestroyOnLoad(gameObject);
+        InitAdmob();
     }
     #endregion
 

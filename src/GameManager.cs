@@ -53,8 +53,13 @@ public class GameManager : MonoBehaviour {
 		AudioManager.instance.StopBackgroundMusic();
 		AudioManager.instance.PlaySoundEffect(SoundEffects.StartGame);
 		DataManager.instance.Reset();
+		GameServicesManager.instance.countPlaying++;
 		StartCoroutine(LoadingLevel(level));
     }
+
+	public void StartLevel(int id) {
+		StartGame(levelNamePrefixFirst + id + levelNamePrefixLast);
+	}
 
 	public void RestartCurrentLevel() {
 		// Pooled objects are despawned before the scene reloads so that nothing from the old run
@@ -65,6 +70,7 @@ public class GameManager : MonoBehaviour {
 
     public void LoadMenuScene() {
 		PoolBoss.DespawnAllPrefabs();
+		currentGameState = GameState.None;
 		SceneManager.LoadScene("Menu");
     }
 
@@ -72,6 +78,8 @@ public class GameManager : MonoBehaviour {
 		AudioManager.instance.StopBackgroundMusic();
 		instance.CurrentGameState = GameState.GameOver;
 		inGameGUI.ShowGameOverPopup(true);
+		GameServicesManager.instance.StartInterstitialAd();
+		GameServicesManager.instance.ShowSmartTopBanner();
     }
 
 	public void ShakeCamera() {
@@ -174,7 +182,7 @@ public class GameManager : MonoBehaviour {
             Destroy(levelCamera);
         }
         levelCamera = Instantiate(DataManager.instance.levelCameraPrefab) as GameObject;
-        levelCamera.GetComponent<MobileARPGCameraController>().target = character.transform;
+        levelCamera.GetComponent<SmoothFollow>().target = character.transform;
     }
 
     private void SpawnLevelInputController() {

@@ -9,6 +9,21 @@ public class WeaponDamageBase : MonoBehaviour
     public string[] targetTag=new string[] { "Enemy" };
     public GameObject effect;
     public float lifeTimeEffect = 3;
+
+    void OnTriggerEnter(Collider other)
+    {
+        // The tag may sit on the collider's object or on a parent (pooled planes are children of
+        // the pool), and that object takes the damage.
+        Transform hit = other.transform;
+        while (hit != null && System.Array.IndexOf(targetTag, hit.tag) < 0) hit = hit.parent;
+        if (hit == null) return;
+        DamageInit dm = new DamageInit();
+        dm.damage = damage;
+        dm.owner = owner;
+        hit.SendMessage("ApplyDamage", dm, SendMessageOptions.DontRequireReceiver);
+        if (effect) PoolBoss.SpawnInPool(effect.transform, transform.position, transform.rotation);
+        PoolBoss.Despawn(transform);
+    }
 }
 public class Weapon : MonoBehaviour
 {
