@@ -333,7 +333,7 @@ public static class GameScenes
 			Block ("Boundary_" + i, 300 * Mathf.Cos (i * Mathf.PI / 8), 300 * Mathf.Sin (i * Mathf.PI / 8), 120, 200, StaticConfig.ROUND_COLLIDER_LAYER);
 		Block ("Building_1", 80, 40, 30, 50, StaticConfig.BUILDING_COLLIDER_LAYER);
 		Block ("Building_2", -90, -20, 30, 70, StaticConfig.BUILDING_COLLIDER_LAYER);
-		Block ("Building_3", 40 * n, 150, 40, 90, StaticConfig.BUILDING_COLLIDER_LAYER);
+		Block ("Building_3", -110 - 40 * n, -100, 40, 90, StaticConfig.BUILDING_COLLIDER_LAYER);
 
 		Turret ("Turret_1", 60, -60);
 		if (n == 2)
