@@ -174,11 +174,6 @@ namespace UnityEngine
 			return Values.ContainsKey (key);
 		}
 
-		public static void DeleteKey (string key) {
-			Values.Remove (key);
-			Save ();
-		}
-
 		public static void DeleteAll () {
 			Values.Clear ();
 			Save ();

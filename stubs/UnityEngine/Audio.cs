@@ -15,8 +15,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] float endTime;
 
@@ -43,13 +41,6 @@ namespace UnityEngine
 				return;
 			paused = true;
 			endTime -= Time.time;
-		}
-
-		public void UnPause () {
-			if (!paused)
-				return;
-			paused = false;
-			endTime += Time.time;
 		}
 
 		public void Stop () {

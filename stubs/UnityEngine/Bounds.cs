@@ -2,7 +2,6 @@
 using System;
 
 namespace UnityEngine {
-
 	public struct Bounds : IEquatable<Bounds> {
 		Vector3 m_Center;
 		Vector3 m_Extents;
@@ -39,24 +38,12 @@ namespace UnityEngine {
 			Encapsulate(bounds.center + bounds.extents);
 		}
 
-		public void Expand (float amount) {
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-		public void Expand (Vector3 amount) {
-			m_Extents += amount * 0.5f;
-		}
-
 		// Boxes that only touch count as intersecting.
 		public bool Intersects (Bounds bounds) {
 			Vector3 lo = min, hi = max, blo = bounds.min, bhi = bounds.max;
 			return lo.x <= bhi.x && hi.x >= blo.x
 				&& lo.y <= bhi.y && hi.y >= blo.y
 				&& lo.z <= bhi.z && hi.z >= blo.z;
-		}
-
-		public Vector3 ClosestPoint (Vector3 point) {
-			return Vector3.Min(Vector3.Max(point, min), max);
 		}
 
 		public static bool operator == (Bounds a, Bounds b) { return a.m_Center == b.m_Center && a.m_Extents == b.m_Extents; }

@@ -30,10 +30,6 @@ namespace UnityEngine
 		internal virtual void OnAdded () {
 		}
 
-		public bool CompareTag (string tag) {
-			return owner.tag == tag;
-		}
-
 		public T GetComponent<T> () {
 			return owner.GetComponent<T> ();
 		}
@@ -89,19 +85,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine (IEnumerator routine) {
 			return Engine.StartCoroutine (this, routine);
 		}
-
-		public void StopCoroutine (Coroutine routine) {
-			if (routine != null)
-				routine.done = true;
-		}
-
-		public void StopAllCoroutines () {
-			Engine.StopCoroutines (this);
-		}
-
-		public static void print (object message) {
-			Debug.Log (message);
-		}
 	}
 
 	public class YieldInstruction
@@ -143,11 +126,5 @@ namespace UnityEngine
 		public bool isDone {
 			get { return done; }
 		}
-
-		public float progress {
-			get { return done ? 1f : 0f; }
-		}
-
-		public bool allowSceneActivation = true;
 	}
 }

@@ -223,12 +223,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner) {
-			foreach (Coroutine c in coroutines)
-				if (c.owner == (object)owner)
-					c.done = true;
-		}
-
 		// Runs the routine to its next yield; false when it has ended.
 		static bool Step (Coroutine c) {
 			bool more;

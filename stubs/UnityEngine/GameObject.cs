@@ -65,10 +65,6 @@ namespace UnityEngine
 				Engine.AwakeTree (this);
 		}
 
-		public bool CompareTag (string tag) {
-			return this.tag == tag;
-		}
-
 		internal void Attach (Component c) {
 			c.owner = this;
 			components.Add (c);
@@ -163,12 +159,6 @@ namespace UnityEngine
 				t.gameObject.SendMessage (methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
-		public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			SendMessage (methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transformValue.children.ToArray ())
-				child.gameObject.BroadcastMessage (methodName, value, options);
-		}
-
 		public static GameObject Find (string name) {
 			foreach (GameObject go in Engine.SceneObjects ())
 				if (go.name == name && go.activeInHierarchy)
@@ -179,10 +169,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag (string tag) {
 			GameObject[] all = FindGameObjectsWithTag (tag);
 			return all.Length > 0 ? all [0] : null;
-		}
-
-		public static GameObject FindWithTag (string tag) {
-			return FindGameObjectWithTag (tag);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag (string tag) {

@@ -37,20 +37,5 @@ namespace UnityEngine
 			}
 			return layer;
 		}
-
-		public static string LayerToName (int layer) {
-			foreach (KeyValuePair<string, int> pair in layers)
-				if (pair.Value == layer)
-					return pair.Key;
-			return "";
-		}
-
-		public static int GetMask (params string[] layerNames) {
-			int m = 0;
-			foreach (string name in layerNames)
-				if (NameToLayer (name) >= 0)
-					m |= 1 << NameToLayer (name);
-			return m;
-		}
 	}
 }

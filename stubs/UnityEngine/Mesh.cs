@@ -38,11 +38,6 @@ namespace UnityEngine
 			set { uvValue = value == null ? new Vector2[0] : (Vector2[])value.Clone (); }
 		}
 
-		public Vector3[] normals {
-			get { return (Vector3[])normalsValue.Clone (); }
-			set { normalsValue = value == null ? new Vector3[0] : (Vector3[])value.Clone (); }
-		}
-
 		// All sub-meshes' triangles, in order.
 		public int[] triangles {
 			get {
@@ -76,22 +71,6 @@ namespace UnityEngine
 			SetTriangles (triangles.ToArray (), submesh);
 		}
 
-		public int[] GetTriangles (int submesh) {
-			return (int[])subMeshes [submesh].Clone ();
-		}
-
-		public void SetVertices (List<Vector3> vertices) {
-			this.vertices = vertices.ToArray ();
-		}
-
-		public void SetColors (List<Color> colors) {
-			this.colors = colors.ToArray ();
-		}
-
-		public void SetUVs (int channel, List<Vector2> uvs) {
-			uv = uvs.ToArray ();
-		}
-
 		public Bounds bounds {
 			get { return boundsValue; }
 			set { boundsValue = value; }
@@ -114,9 +93,6 @@ namespace UnityEngine
 			normalsValue = new Vector3[verticesValue.Length];
 			for (int i = 0; i < normalsValue.Length; i++)
 				normalsValue [i] = Vector3.back;
-		}
-
-		public void MarkDynamic () {
 		}
 
 		public void Clear () {

@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 
 namespace UnityEngine {
-
 	public struct Quaternion : IEquatable<Quaternion> {
 		public float x;
 		public float y;
@@ -16,8 +15,6 @@ namespace UnityEngine {
 		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public void Set (float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public static Quaternion operator * (Quaternion a, Quaternion b) {
 			return new Quaternion(
@@ -42,11 +39,6 @@ namespace UnityEngine {
 		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
 
 		public static float Dot (Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-		public static float Angle (Quaternion a, Quaternion b) {
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 1f - kEpsilon ? 0f : (float)(Math.Acos(d) * 2.0 * (180.0 / Math.PI));
-		}
 
 		public static Quaternion AngleAxis (float angle, Vector3 axis) {
 			double m = Math.Sqrt((double)axis.x * axis.x + (double)axis.y * axis.y + (double)axis.z * axis.z);
@@ -184,12 +176,6 @@ namespace UnityEngine {
 			float wa = (float)(Math.Sin((1 - t) * theta) / sin);
 			float wb = (float)(Math.Sin(t * theta) / sin);
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
-		}
-
-		public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegreesDelta) {
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion Normalize (Quaternion q) {

@@ -2,7 +2,6 @@
 using System;
 
 namespace UnityEngine {
-
 	public static class Random {
 		static uint s0, s1, s2, s3;
 
@@ -45,24 +44,6 @@ namespace UnityEngine {
 			ulong span = (ulong)((long)maxExclusive - minInclusive);
 			ulong r = ((ulong)NextUInt() << 32 | NextUInt()) % span;
 			return (int)(minInclusive + (long)r);
-		}
-
-		public static Vector3 insideUnitSphere {
-			get {
-				while (true) {
-					Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f) return p;
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle {
-			get {
-				while (true) {
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f) return p;
-				}
-			}
 		}
 
 		public static Vector3 onUnitSphere {

@@ -25,10 +25,6 @@ namespace UnityEngine
 			get { return (float)timeValue; }
 		}
 
-		public static float unscaledTime {
-			get { return (float)realtimeValue; }
-		}
-
 		public static float realtimeSinceStartup {
 			get { return (float)realtimeValue; }
 		}

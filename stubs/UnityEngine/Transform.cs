@@ -49,21 +49,6 @@ namespace UnityEngine
 			get { return parentValue == null ? this : parentValue.root; }
 		}
 
-		public int childCount {
-			get { return children.Count; }
-		}
-
-		public Transform GetChild (int index) {
-			return children [index];
-		}
-
-		public Transform Find (string name) {
-			foreach (Transform child in children)
-				if (child.name == name)
-					return child;
-			return null;
-		}
-
 		public IEnumerator GetEnumerator () {
 			return children.ToArray ().GetEnumerator ();
 		}
@@ -117,11 +102,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.FromToRotation (Vector3.up, value); }
 		}
 
-		public Vector3 right {
-			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation (Vector3.right, value); }
-		}
-
 		public Vector3 TransformPoint (Vector3 point) {
 			Vector3 local = localRotationValue * Vector3.Scale (localScaleValue, point) + localPositionValue;
 			return parentValue == null ? local : parentValue.TransformPoint (local);
@@ -140,10 +120,6 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection (Vector3 direction) {
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection (Vector3 direction) {
-			return Quaternion.Inverse (rotation) * direction;
 		}
 
 		public void Rotate (Vector3 eulers, Space relativeTo = Space.Self) {

@@ -3,24 +3,15 @@ using System;
 using System.Globalization;
 
 namespace UnityEngine {
-
 	public struct Vector2 : IEquatable<Vector2> {
 		public float x;
 		public float y;
 
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
-		public float this[int index] {
-			get { switch (index) { case 0: return x; case 1: return y; default: throw new IndexOutOfRangeException("Invalid Vector2 index!"); } }
-			set { switch (index) { case 0: x = value; break; case 1: y = value; break; default: throw new IndexOutOfRangeException("Invalid Vector2 index!"); } }
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 down { get { return new Vector2(0f, -1f); } }
-		public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
@@ -34,45 +25,15 @@ namespace UnityEngine {
 			if (m > 1E-05f) { x /= m; y /= m; } else { x = 0f; y = 0f; }
 		}
 
-		public void Set (float newX, float newY) { x = newX; y = newY; }
-
-		public static float Dot (Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
-		public static float Angle (Vector2 from, Vector2 to) {
-			float denom = (float)Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-			if (denom < 1E-15f) return 0f;
-			float d = Mathf.Clamp(Dot(from, to) / denom, -1f, 1f);
-			return (float)Math.Acos(d) * Mathf.Rad2Deg;
-		}
-
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Vector2 LerpUnclamped (Vector2 a, Vector2 b, float t) {
+		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) {
+			t = Mathf.Clamp01(t);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		}
 
-		public static Vector2 MoveTowards (Vector2 current, Vector2 target, float maxDistanceDelta) {
-			Vector2 d = target - current;
-			float sq = d.sqrMagnitude;
-			if (sq == 0f || (maxDistanceDelta >= 0f && sq <= maxDistanceDelta * maxDistanceDelta)) return target;
-			return current + d / (float)Math.Sqrt(sq) * maxDistanceDelta;
-		}
-
-		public static Vector2 ClampMagnitude (Vector2 v, float maxLength) {
-			float sq = v.sqrMagnitude;
-			if (sq > maxLength * maxLength) return v / (float)Math.Sqrt(sq) * maxLength;
-			return v;
-		}
-
-		public static Vector2 Scale (Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-		public void Scale (Vector2 s) { x *= s.x; y *= s.y; }
-		public static Vector2 Min (Vector2 a, Vector2 b) { return new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y)); }
-		public static Vector2 Max (Vector2 a, Vector2 b) { return new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y)); }
-
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator * (Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-		public static Vector2 operator / (Vector2 a, Vector2 b) { return new Vector2(a.x / b.x, a.y / b.y); }
 		public static Vector2 operator - (Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator * (float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
@@ -129,8 +90,6 @@ namespace UnityEngine {
 			return zero;
 		}
 
-		public void Set (float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
 		public static Vector3 Cross (Vector3 a, Vector3 b) {
@@ -138,8 +97,6 @@ namespace UnityEngine {
 		}
 
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Magnitude (Vector3 v) { return v.magnitude; }
-		public static float SqrMagnitude (Vector3 v) { return v.sqrMagnitude; }
 
 		public static float Angle (Vector3 from, Vector3 to) {
 			float denom = (float)Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
@@ -153,13 +110,6 @@ namespace UnityEngine {
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
-			Vector3 d = target - current;
-			float sq = d.sqrMagnitude;
-			if (sq == 0f || (maxDistanceDelta >= 0f && sq <= maxDistanceDelta * maxDistanceDelta)) return target;
-			return current + d / (float)Math.Sqrt(sq) * maxDistanceDelta;
-		}
-
 		public static Vector3 ClampMagnitude (Vector3 v, float maxLength) {
 			float sq = v.sqrMagnitude;
 			if (sq > maxLength * maxLength) return v / (float)Math.Sqrt(sq) * maxLength;
@@ -167,15 +117,6 @@ namespace UnityEngine {
 		}
 
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public void Scale (Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
-
-		public static Vector3 Project (Vector3 v, Vector3 onNormal) {
-			float sq = Dot(onNormal, onNormal);
-			if (sq < Mathf.Epsilon) return zero;
-			return onNormal * (Dot(v, onNormal) / sq);
-		}
-
-		public static Vector3 ProjectOnPlane (Vector3 v, Vector3 planeNormal) { return v - Project(v, planeNormal); }
 
 		public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 		public static Vector3 Max (Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }

@@ -13,10 +13,6 @@ namespace UnityEngine.SceneManagement
 		public string name {
 			get { return sceneName; }
 		}
-
-		public bool IsValid () {
-			return sceneName != null;
-		}
 	}
 
 	public static class SceneManager

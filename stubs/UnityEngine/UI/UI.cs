@@ -15,14 +15,6 @@ namespace UnityEngine.Events
 			listeners.Add (call);
 		}
 
-		public void RemoveListener (UnityAction call) {
-			listeners.Remove (call);
-		}
-
-		public void RemoveAllListeners () {
-			listeners.Clear ();
-		}
-
 		public void Invoke () {
 			foreach (UnityAction call in listeners.ToArray ())
 				call ();
@@ -55,7 +47,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : Behaviour
 	{
-		public bool interactable = true;
 	}
 
 	public class Button : Selectable
