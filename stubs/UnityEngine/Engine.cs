@@ -128,7 +128,6 @@ namespace UnityEngine
 		public static void Frame () {
 			SceneManagement.SceneManager.LoadPending ();
 			Input.BeginFrame ();
-			Time.BeginFrame ();
 			Broadcast ("Start", false);
 			if (Time.timeScale > 0) {
 				Time.inFixedStep = true;

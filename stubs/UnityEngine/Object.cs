@@ -120,8 +120,6 @@ namespace UnityEngine
 			GameObject source = original as GameObject;
 			if (original is Component)
 				source = ((Component)original).gameObject;
-			if (source == null)
-				return CloneAsset (original);
 
 			Dictionary<object, object> map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>> ();
@@ -161,14 +159,6 @@ namespace UnityEngine
 				childClone.transform.localScale = child.localScale;
 			}
 			return go;
-		}
-
-		static Object CloneAsset (Object original) {
-			Object copy = (Object)Activator.CreateInstance (original.GetType (), true);
-			Dictionary<object, object> map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
-			CopyFields (original, copy, map);
-			copy.name = original.name + "(Clone)";
-			return copy;
 		}
 
 		static readonly Assembly engineAssembly = typeof (Object).Assembly;

@@ -31,12 +31,6 @@ namespace UnityEngine
 			this.shader = shader;
 		}
 
-		public Material (Material source) {
-			shader = source.shader;
-			name = source.name;
-			CopyPropertiesFromMaterial (source);
-		}
-
 		public void CopyPropertiesFromMaterial (Material source) {
 			color = source.color;
 			mainTexture = source.mainTexture;
@@ -115,7 +109,6 @@ namespace UnityEngine
 	{
 		public float intensity = 1f;
 		public Color color = Color.white;
-		public float range = 10f;
 	}
 
 	// No particles are simulated; only whether it plays.
@@ -135,12 +128,6 @@ namespace UnityEngine
 			playing = false;
 		}
 
-		public void Pause () {
-			playing = false;
-		}
-
-		public void Clear () {
-		}
 	}
 
 	// Parameters only; there are no animation clips.
@@ -152,10 +139,6 @@ namespace UnityEngine
 			bools [name] = value;
 		}
 
-		public bool GetBool (string name) {
-			bool value;
-			return bools.TryGetValue (name, out value) && value;
-		}
 	}
 
 	// The art is missing: each path gives a blank placeholder of the asked type, named after the
@@ -172,22 +155,14 @@ namespace UnityEngine
 			return (T)Load (path, typeof (T));
 		}
 
-		public static Object Load (string path) {
-			return Load (path, typeof (GameObject));
-		}
-
 		static Object Load (string path, Type type) {
 			Object asset;
 			string key = type.FullName + ":" + path;
 			if (loaded.TryGetValue (key, out asset))
 				return asset;
 			string name = path.Substring (path.LastIndexOf ('/') + 1);
-			if (type == typeof (GameObject))
-				asset = Engine.MakeAsset (new GameObject (name));
-			else if (type == typeof (Texture) || type == typeof (Texture2D))
+			if (type == typeof (Texture))
 				asset = new Texture2D (4, 4);
-			else if (type == typeof (Material))
-				asset = new Material (Shader.Find ("Standard"));
 			else
 				asset = (Object)Activator.CreateInstance (type, true);
 			asset.name = name;

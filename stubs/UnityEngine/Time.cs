@@ -33,9 +33,6 @@ namespace UnityEngine
 			get { return Engine.frameCount; }
 		}
 
-		internal static void BeginFrame () {
-		}
-
 		internal static void EndFrame () {
 			timeValue += Engine.FrameTime * timeScale;
 			realtimeValue += Engine.FrameTime;
