@@ -86,6 +86,15 @@ public static class Program
 			else
 				target.GetComponent<Button> ().onClick.Invoke ();
 			break;
+		case "send":
+			GameObject receiver = a.Length > 2 ? GameObject.Find (a [1]) : null;
+			if (receiver == null)
+				Console.WriteLine ("no active object " + (a.Length > 1 ? a [1] : ""));
+			else if (a.Length > 5)
+				receiver.SendMessage (a [2], new Vector3 (F (a [3]), F (a [4]), F (a [5])));
+			else
+				receiver.SendMessage (a [2]);
+			break;
 		case "gui":
 			foreach (GUI.DrawnButton b in GUI.ButtonsDrawn)
 				Console.WriteLine ("button \"" + b.text + "\" " + b.rect);
@@ -144,11 +153,16 @@ public static class Program
 		else if (go.GetComponent<Graphic> () != null)
 			b.Append (" color=").Append (go.GetComponent<Graphic> ().color);
 		Renderer r = go.GetComponent<Renderer> ();
+		if (r != null && r.sharedMaterial != null)
+			b.Append (" material=").Append (r.sharedMaterial.name);
 		if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null)
 			b.Append (" texture=").Append (r.sharedMaterial.mainTexture.name);
 		MeshFilter mf = go.GetComponent<MeshFilter> ();
 		if (mf != null && mf.sharedMesh != null)
 			b.AppendFormat (" mesh={0}v/{1}t", mf.sharedMesh.vertexCount, mf.sharedMesh.triangles.Length / 3);
+		ParticleSystem particles = go.GetComponent<ParticleSystem> ();
+		if (particles != null)
+			b.Append (particles.isPlaying ? " particles=playing" : " particles=stopped");
 		Light light = go.GetComponent<Light> ();
 		if (light != null)
 			b.AppendFormat (inv, " intensity={0:F2}", light.intensity);

@@ -137,10 +137,9 @@ public class DemoJobsTests
 			run.Do ("frames 20");
 			Assert.Equal (at, t.position);
 
-			mover.TeleportToPosition (new Vector3 (0, 3, -3));
+			run.Do ("send Player TeleportToPosition 0 3 -3");
 			Assert.Equal (3, t.position.y);
-			mover.MoveToPosition (new Vector3 (-3, 0, -3));
-			run.Do ("frames 10");
+			run.Do ("send Player MoveToPosition -3 0 -3", "frames 10");
 			Assert.InRange (t.position.y, 1, 2.9f);
 			run.Do ("frames 100");
 			Assert.InRange (t.position.y, -0.01f, 0.01f);

@@ -324,8 +324,7 @@ public class GameJobsTests
 		using (HostRun run = new HostRun ("Menu")) {
 			run.Do ("tap btn_OpenLeaderboard");
 			Assert.Contains ("leaderboard: show YOUR_LEADERBOARD_ID", run.Output);
-			GameServicesManager.instance.ClearDefaultAccount ();
-			run.Do ("tap btn_OpenLeaderboard");
+			run.Do ("send GameServicesManager ClearDefaultAccount", "tap btn_OpenLeaderboard");
 			Assert.Equal (1, G.Count (run, "leaderboard: show"));
 			Assert.Equal (2, G.Count (run, "play services: connecting"));
 			run.Do ("tap btn_OpenLeaderboard");

@@ -73,11 +73,6 @@ namespace DreamPaint {
 			Positions (shape, r.ToArray ());
 		}
 
-		public override int Get_Segments (int shape) {
-			List<Vector3> p = Get (shape).positions;
-			return p.Count < 2 ? 0 : Get (shape).loop && p [p.Count - 1] != p [0] ? p.Count : p.Count - 1;
-		}
-
 		protected override void Build (Shape s) {
 			List<Vector3> p = s.positions;
 			List<int> k = new List<int> ();

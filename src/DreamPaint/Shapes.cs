@@ -200,7 +200,7 @@ namespace DreamPaint {
 		// Positions a segment of Lines takes; Points and Line count one.
 		protected virtual int Per { get { return 1; } }
 
-		public virtual int Get_Segments (int shape) {
+		public int Get_Segments (int shape) {
 			return Get (shape).positions.Count / Per;
 		}
 

@@ -107,8 +107,14 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
+		float brightness = 1f;
 		public Color color = Color.white;
+
+		// Never below 0, as in Unity.
+		public float intensity {
+			get { return brightness; }
+			set { brightness = Mathf.Max (0f, value); }
+		}
 	}
 
 	// No particles are simulated; only whether it plays.
