@@ -153,10 +153,12 @@ public static class Program
 		else if (go.GetComponent<Graphic> () != null)
 			b.Append (" color=").Append (go.GetComponent<Graphic> ().color);
 		Renderer r = go.GetComponent<Renderer> ();
-		if (r != null && r.sharedMaterial != null)
-			b.Append (" material=").Append (r.sharedMaterial.name);
-		if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null)
-			b.Append (" texture=").Append (r.sharedMaterial.mainTexture.name);
+		Material m = r != null ? r.sharedMaterial : null;
+		if (m != null) {
+			b.Append (" material=").Append (m.name);
+			if (m.mainTexture != null)
+				b.Append (" texture=").Append (m.mainTexture.name);
+		}
 		MeshFilter mf = go.GetComponent<MeshFilter> ();
 		if (mf != null && mf.sharedMesh != null)
 			b.AppendFormat (" mesh={0}v/{1}t", mf.sharedMesh.vertexCount, mf.sharedMesh.triangles.Length / 3);
