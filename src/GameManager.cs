@@ -94,6 +94,7 @@ public class GameManager : MonoBehaviour {
 		// Completes any running shake first, so the stronger death shake starts from a settled
 		// camera.
 		Camera.main.DOKill(true);
+		isCameraShaking = true;
 		Camera.main.DOShakePosition(0.65f, 1f, 20, 90).OnComplete(EndCameraShaking);
 	}
 

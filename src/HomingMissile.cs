@@ -51,7 +51,7 @@ public class HomingMissile : MonoBehaviour
                 // win; the target most nearly straight ahead is chosen, not the nearest.
                 float max = -1;
                 // With no live target, the aim point stays straight ahead and the heading is held.
-                Vector3 targetPos = transform.forward * 1000;
+                Vector3 targetPos = transform.position + transform.forward * 1000;
                 foreach (GameObject target in targetList)
                 {
                     if (target != null)

@@ -179,7 +179,7 @@ public class InGameGUIManager : SingletonBehaviour<InGameGUIManager> {
             {
                 if (a.gameObject.name != "_AudioManager")
                 {
-                    a.Play();
+                    a.UnPause();
                 }
             }
         }

@@ -43,10 +43,10 @@ public class NativeShare : MonoBehaviour {
         Application.CaptureScreenshot(screenshotName);
 
         float startTime = Time.time;
-        // Polls for the file for up to 5 seconds and gives up after that.
+        // Polls for the file for up to 5 seconds and gives up after that, sharing nothing.
         while (!File.Exists(pathToImage)) {
             if (Time.time - startTime > 5.0f) {
-                yield break;
+                break;
             }
             yield return null;
         }

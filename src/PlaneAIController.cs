@@ -225,6 +225,7 @@ public class PlaneAIController : MonoBehaviour
         isCrash = true;
         pursuit.enabled = false;
         evasion.enabled = false;
+        steerForPoint.enabled = false;
         GetComponent<Rigidbody>().useGravity = true;
     }
 
@@ -297,6 +298,9 @@ public class PlaneAIController : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+        // A crashed plane only falls.
+        if (isCrash) return;
+
         // Tests whether the collider's layer bit is set in the mask.
         if ((roundObstacleLayer.value & 1 << other.gameObject.layer) != 0)
         {

@@ -27,7 +27,7 @@ public class PlayerDamageManager : MonoBehaviour {
 	}
 	
 	public void ApplyDamage(DamageInit dm) {
-		if(hp >= 0) {
+		if(hp > 0) {
 			// SFX
 			if(hitSound.Length > 0)
 				AudioSource.PlayClipAtPoint(hitSound[Random.Range(0, hitSound.Length)], transform.position);

@@ -41,7 +41,7 @@ public class TurretController : MonoBehaviour
                 }
 			}
 			}
-			else
+			else if (weapon)
 			{
 				weapon.Shoot();
 			}

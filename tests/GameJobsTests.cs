@@ -341,6 +341,13 @@ public class GameJobsTests
 			Assert.True (File.Exists (file));
 			Assert.Contains ("startActivity chooser \"Pacific War: Air Combat\" action=android.intent.action.SEND type=image/*", run.Output);
 			Assert.Contains ("extra.android.intent.extra.STREAM=file://" + file, run.Output);
+
+			// A screenshot that never appears: after 5 s the menu takes clicks and the banner is back.
+			NativeShare.instance.screenshotName = "other.png";
+			run.Do ("tap btn_NativeShare", "frames 260", "tap btn_GoShop");
+			Assert.True (G.On ("Shop"));
+			Assert.Equal (2, G.Count (run, "ads: banner shown"));
+			Assert.Equal (1, G.Count (run, "startActivity"));
 		}
 		using (HostRun run = G.Level ()) {
 			G.Crash (run);

@@ -142,6 +142,17 @@ public class GameRulesTests
 		Assert.True (m.transform.forward.x > 0.02f);
 		Engine.Frames (35);
 		Assert.False (m.activeSelf);
+
+		// With no target left it holds its heading, wherever it flies.
+		Engine.Reset ();
+		m = new GameObject ("Missile");
+		m.transform.position = new Vector3 (100, 0, 0);
+		m.AddComponent<Rigidbody> ().useGravity = false;
+		h = m.AddComponent<HomingMissile> ();
+		h.initialForce = 0;
+		m.SendMessage ("OnSpawned");
+		Engine.Frames (20);
+		Assert.InRange (m.transform.forward.x, -1e-4f, 1e-4f);
 	}
 
 	[Fact]

@@ -43,6 +43,14 @@ namespace UnityEngine
 			endTime -= Time.time;
 		}
 
+		// Goes on from where Pause left the clip.
+		public void UnPause () {
+			if (!paused)
+				return;
+			paused = false;
+			endTime += Time.time;
+		}
+
 		public void Stop () {
 			playing = paused = false;
 		}
