@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour {
         }
 
         // Init for level game play
-        currentLevelData = GameObject.FindGameObjectWithTag("LevelData").GetComponent<LevelData>(); 
+        currentLevelData = GameObject.FindGameObjectWithTag(StaticConfig.LEVEL_DATA_TAG).GetComponent<LevelData>(); 
 		if (currentLevelData != null) {
             InitLevel();
         }
@@ -146,7 +146,7 @@ public class GameManager : MonoBehaviour {
 
     void InitLevel() {
         currentGameState = GameState.Playing;
-		inGameGUI = GameObject.Find("Canvas").GetComponent<InGameGUIManager>();
+		inGameGUI = GameObject.Find(StaticConfig.INGAME_GUI_OBJECT).GetComponent<InGameGUIManager>();
 
         // We need to spawn character first
         SpawnCharacter();        

@@ -71,7 +71,7 @@ public class GameServicesManager : MonoBehaviour {
         // When not connected this only starts a connection, and the player must ask again to see
         // the board.
         if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED) {
-            GooglePlayManager.instance.ShowLeaderBoardById("YOUR_LEADERBOARD_ID");
+            GooglePlayManager.instance.ShowLeaderBoardById(StaticConfig.LEADERBOARD_ID);
         } else {
             ConnectPlayServices();
         }
@@ -82,7 +82,7 @@ public class GameServicesManager : MonoBehaviour {
             // Seconds are sent as whole milliseconds, for example 83.456 s becomes 83456.
             // Convert.ToInt64 rounds to the nearest value.
             long scoreLong = Convert.ToInt64(score * 1000);
-            GooglePlayManager.instance.SubmitScore("leaderboard_high_scores", scoreLong);
+            GooglePlayManager.instance.SubmitScore(StaticConfig.LEADERBOARD_NAME, scoreLong);
 		} else {
 			// Note to submit score
 			DataManager.instance.NoteToSubmitScore(true);

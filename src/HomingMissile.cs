@@ -5,7 +5,7 @@ public class HomingMissile : MonoBehaviour
     public MissileType missileType;
     public float seekRate = 1f;
     public GameObject explosion;
-    public string targetTag = "Enemy";
+    public string targetTag = StaticConfig.ENEMY_TAG;
     public float targetListUpdateRate = 1f;
     public float distanceToLockTarget;
     public float damage = 10f;
@@ -89,7 +89,7 @@ public class HomingMissile : MonoBehaviour
 
 	void OnTriggerEnter(Collider collider) {
     	// Bullets and objects on the Enemy layer pass through without triggering.
-    	if (collider.gameObject.tag != "Bullet" && collider.gameObject.layer != LayerMask.NameToLayer("Enemy")) {
+    	if (collider.gameObject.tag != StaticConfig.BULLET_TAG && collider.gameObject.layer != LayerMask.NameToLayer(StaticConfig.ENEMY_LAYER)) {
     	    TriggerHit(collider);
     	}
 	}
@@ -97,7 +97,7 @@ public class HomingMissile : MonoBehaviour
 	void TriggerHit(Collider collider) {
     	// Players and enemies take damage and the missile despawns without an explosion; anything
     	// else makes it explode.
-    	if (collider.gameObject.tag == "Player" || collider.gameObject.tag == "Enemy") { 
+    	if (collider.gameObject.tag == StaticConfig.PLAYER_TAG || collider.gameObject.tag == StaticConfig.ENEMY_TAG) { 
     	    DamageInit damageInit = new DamageInit();
     	    // The cast truncates, so a multiplied damage of 12.9 applies as 12.
     	    damageInit.damage = (int)damage;

@@ -78,7 +78,7 @@ public class InGameGUIManager : SingletonBehaviour<InGameGUIManager> {
 
             // Credits are 10 per unit of score plus 300 per kill; 45.2 score and 3 kills give
             // ceil(452 + 900) = 1352.
-            int totalCredits = (int) Mathf.Ceil(DataManager.instance.LevelScore * 10f + DataManager.instance.LevelEnemiesKilled * 300f);
+            int totalCredits = (int) Mathf.Ceil(DataManager.instance.LevelScore * StaticConfig.SCORE_TIME_BONUS + DataManager.instance.LevelEnemiesKilled * StaticConfig.SCORE_KILLED_BONUS);
             DataManager.instance.GameOver(totalCredits);
 
             txtFinalTime.text = ScriptUtility.FormatTime(DataManager.instance.LevelScore);

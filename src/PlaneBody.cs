@@ -10,7 +10,7 @@ public class PlaneBody : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         // Hitting a building kills the plane at once.
-        if (other.gameObject.layer == LayerMask.NameToLayer("BuildingCollider"))
+        if (other.gameObject.layer == LayerMask.NameToLayer(StaticConfig.BUILDING_COLLIDER_LAYER))
         {
             gameObject.transform.parent.GetComponent<AIDamageManager>().Dead(true);
         }

@@ -189,7 +189,7 @@ public class PlaneController : SingletonBehaviour<PlaneController> {
 		// handle collider
 		if(other.GetType() == typeof(BoxCollider)) {
 		// Only box colliders on the Enemy layer count as a plane collision, and both planes die.
-		if(other.gameObject.layer == LayerMask.NameToLayer("Enemy")) {
+		if(other.gameObject.layer == LayerMask.NameToLayer(StaticConfig.ENEMY_LAYER)) {
 				// you dead :)
 				damageManager.Dead();
 				// the enemy also die by crash :)
@@ -197,7 +197,7 @@ public class PlaneController : SingletonBehaviour<PlaneController> {
 			}
 		}
 		// Rounded Collider
-		if(other.gameObject.layer == LayerMask.NameToLayer("RoundCollider") || other.gameObject.layer == LayerMask.NameToLayer("BuildingCollider")) {
+		if(other.gameObject.layer == LayerMask.NameToLayer(StaticConfig.ROUND_COLLIDER_LAYER) || other.gameObject.layer == LayerMask.NameToLayer(StaticConfig.BUILDING_COLLIDER_LAYER)) {
 			// you dead :)
 			damageManager.Dead();
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TurretController : MonoBehaviour
 {
     private GameObject target;
-    public string[] targetTag = new string[]{"Enemy"};
+    public string[] targetTag = new string[]{StaticConfig.ENEMY_TAG};
     private GameObject[] targets;
     public float maxDistanceToTarget = 30f;
     public float rotateSpeed = 3f;

@@ -6,7 +6,7 @@ public class WeaponDamageBase : MonoBehaviour
     public GameObject owner;
     public int damage = 20;
 
-    public string[] targetTag=new string[] { "Enemy" };
+    public string[] targetTag=new string[] { StaticConfig.ENEMY_TAG };
     public GameObject effect;
     public float lifeTimeEffect = 3;
 
@@ -38,5 +38,5 @@ public class Weapon : MonoBehaviour
     public GameObject owner;
     [HideInInspector]
     public GameObject target;
-    public string[] targetTag = new string[] { "Enemy" };
+    public string[] targetTag = new string[] { StaticConfig.ENEMY_TAG };
 }
