@@ -64,7 +64,7 @@ public class AIDamageManager : MonoBehaviour
 			if(dm.owner.gameObject.GetComponent<PlaneController>() != null)
 			{
 				DataManager.instance.LevelEnemiesKilled++;
-				SingletonBehaviour<InGameGUIManager>.instance.UpdateEnemiesKilled(DataManager.instance.LevelEnemiesKilled);
+				InGameGUIManager.instance.UpdateEnemiesKilled(DataManager.instance.LevelEnemiesKilled);
 			}
 			Dead(true);
 		}

@@ -44,12 +44,12 @@ public class LevelItemGUI : MonoBehaviour
 			DataManager.instance.PurchaseLevel(id);
 			// Refresh after the purchase so the play button replaces the unlock button.
 			RefreshUI();
-			SingletonBehaviour<MenuGUIManager>.instance.AdjustCreditsAfterBuy(price);
+			MenuGUIManager.instance.AdjustCreditsAfterBuy(price);
 		}
 		else
 		{
 			AudioManager.instance.PlaySoundEffect(SoundEffects.ErrorMessage);
-			SingletonBehaviour<MenuGUIManager>.instance.ShowUnlockErrorPopop(price);
+			MenuGUIManager.instance.ShowUnlockErrorPopop(price);
 		}
 	}
 }
