@@ -80,42 +80,24 @@ public class PlaneAIController : MonoBehaviour
         }
 
         // Vertical input becomes pitch at two thirds strength and horizontal input becomes yaw.
-        flyDirection.x = (float) -(moveDirection.y / 1.5);
+        flyDirection.x = -moveDirection.y / 1.5f;
         flyDirection.y = moveDirection.x;
         if (flyDirection.y != 0)
         {
-            float z;
             var localEulerAngles = planeBody.localEulerAngles;
             // Euler z is stored as 0 to 360, so below 180 is a roll one way and above is the
             // other; each branch scales the step by the distance left to its limit of 80 or 280.
-            if ((double) localEulerAngles.z < 180.0)
+            if (localEulerAngles.z < 180)
             {
-                localEulerAngles = planeBody.localEulerAngles;
-                var floatZ = localEulerAngles.z;
-                double rollStep = -flyDirection.y * (double) Time.deltaTime * 5.0;
-                double maxRoll = 80.0;
-                localEulerAngles = planeBody.localEulerAngles;
-                double currentZ = localEulerAngles.z;
                 // At z 20, yaw 1 and 0.02 s the step is -0.1 * 60 = -6 degrees, shrinking as z
                 // nears 80.
-                z = floatZ + (float) (rollStep * (maxRoll - currentZ));
-                localEulerAngles = planeBody.localEulerAngles;
-                localEulerAngles.z = z;
-                var newEulerAngles = localEulerAngles;
-                planeBody.localEulerAngles = newEulerAngles;
+                localEulerAngles.z += (-flyDirection.y * Time.deltaTime * 5) * (80 - localEulerAngles.z);
+                planeBody.localEulerAngles = localEulerAngles;
             }
             else
             {
-                localEulerAngles = planeBody.localEulerAngles;
-                var floatZ = localEulerAngles.z;
-                double rollStep = -flyDirection.y * (double) Time.deltaTime * 5.0;
-                localEulerAngles = planeBody.localEulerAngles;
-                double currentZ = localEulerAngles.z;
-                z = floatZ + (float) (rollStep * (currentZ - 280.0));
-                localEulerAngles = planeBody.localEulerAngles;
-                localEulerAngles.z = z;
-                var newEulerAngles = localEulerAngles;
-                planeBody.localEulerAngles = newEulerAngles;
+                localEulerAngles.z += (-flyDirection.y * Time.deltaTime * 5) * (localEulerAngles.z - 280);
+                planeBody.localEulerAngles = localEulerAngles;
             }
         }
         
@@ -186,34 +168,25 @@ public class PlaneAIController : MonoBehaviour
     {
         if (!isCrash)
         {
-            if (planeBody.localEulerAngles.z < 180.0)
+            if (planeBody.localEulerAngles.z < 180)
             {
                 var localEulerAngles = planeBody.localEulerAngles;
-                var z = Mathf.Lerp(localEulerAngles.z, 0.0f, Time.deltaTime * 2f);
-                localEulerAngles = planeBody.localEulerAngles;
-                localEulerAngles.z = z;
-                var newEulerAngles = localEulerAngles;
-                planeBody.localEulerAngles = newEulerAngles;
+                localEulerAngles.z = Mathf.Lerp(localEulerAngles.z, 0.0f, Time.deltaTime * 2f);
+                planeBody.localEulerAngles = localEulerAngles;
             }
             else
             {
-                var local = planeBody.localEulerAngles;
-                var z = Mathf.Lerp(local.z, 360f, Time.deltaTime * 2f);
                 var localEulerAngles = planeBody.localEulerAngles;
-                localEulerAngles.z = z;
-                var newEulerAngles = localEulerAngles;
-                planeBody.localEulerAngles = newEulerAngles;
+                localEulerAngles.z = Mathf.Lerp(localEulerAngles.z, 360f, Time.deltaTime * 2f);
+                planeBody.localEulerAngles = localEulerAngles;
             }
         }
         else
         {
             // A crashed plane rolls at a constant 250 degrees per second.
             var localEulerAngles = planeBody.localEulerAngles;
-            var z = localEulerAngles.z + Time.deltaTime * 250f;
-            var newLocalEulerAngles = planeBody.localEulerAngles;
-            newLocalEulerAngles.z = z;
-            var newEulerAngles = newLocalEulerAngles;
-            planeBody.localEulerAngles = newEulerAngles;
+            localEulerAngles.z += Time.deltaTime * 250f;
+            planeBody.localEulerAngles = localEulerAngles;
         }
     }
 
