@@ -101,7 +101,7 @@ public class ARPGPlayerMove : MonoBehaviour
 			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(currentMoveToPos - myTransform.position), rotationSpeed * Time.deltaTime);
 			// Moves along the current facing, not straight at the target, so the path curves while
 			// Slerp turns.
-			collisionFlags = controller.Move(myTransform.forward * (float)moveSpeed * Time.deltaTime + new Vector3(0, verticalSpeed, 0));
+			collisionFlags = controller.Move(myTransform.forward * moveSpeed * Time.deltaTime + new Vector3(0, verticalSpeed, 0));
 			
 			if (animator != null)
 			{
@@ -111,7 +111,7 @@ public class ARPGPlayerMove : MonoBehaviour
 			if (collisionFlags.ToString().Equals("5"))
 			{
 				hasTargetPosition = false;
-				collisionFlags = controller.Move(myTransform.forward * -1 * (float)moveSpeed * Time.deltaTime + new Vector3(0, verticalSpeed, 0));
+				collisionFlags = controller.Move(myTransform.forward * -1 * moveSpeed * Time.deltaTime + new Vector3(0, verticalSpeed, 0));
 				
 				if(animator != null)
 				{

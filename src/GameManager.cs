@@ -171,7 +171,7 @@ public class GameManager : MonoBehaviour {
         if(character != null) {
             Destroy(character);
         }
-        character = Instantiate(DataManager.instance.characterPrefab, currentLevelData.playerSpawnPoint.transform.position, Quaternion.identity) as GameObject;
+        character = Instantiate(DataManager.instance.characterPrefab, currentLevelData.playerSpawnPoint.transform.position, Quaternion.identity);
 		character.GetComponent<PlaneController>().ChangeTexture(DataManager.instance.GetSelectedPlane());
     }
 
@@ -182,7 +182,7 @@ public class GameManager : MonoBehaviour {
         if(levelCamera != null) {
             Destroy(levelCamera);
         }
-        levelCamera = Instantiate(DataManager.instance.levelCameraPrefab) as GameObject;
+        levelCamera = Instantiate(DataManager.instance.levelCameraPrefab);
         levelCamera.GetComponent<SmoothFollow>().target = character.transform;
     }
 
@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour {
         if (levelInputController != null) {
             Destroy(levelInputController);
         }
-        levelInputController = Instantiate(DataManager.instance.inputControllerPrefab) as GameObject;
+        levelInputController = Instantiate(DataManager.instance.inputControllerPrefab);
         levelInputController.GetComponent<InputController>().planeControl = character.GetComponent<PlaneController>();
     }
 

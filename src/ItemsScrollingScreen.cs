@@ -67,13 +67,13 @@ public class ItemsScrollingScreen : MonoBehaviour
 				}
 				else
 				{
-					element = (ItemScrollingElement)Instantiate(initialItem);
+					element = Instantiate(initialItem);
 				}
 
 				element.ItemData = new ItemData();
 				element.ItemData.id = "Plane_"+ i;
 				// A cost of -1 marks a plane as already owned.
-				element.ItemData.owned = (DataManager.instance.GetPlaneCost(element.ItemData.id)==-1)?true:false;
+				element.ItemData.owned = DataManager.instance.GetPlaneCost(element.ItemData.id) == -1;
 				element.ItemData.price = DataManager.instance.GetPlaneCost(element.ItemData.id);
 				
 				Transform newTransform = element.transform;

@@ -257,7 +257,7 @@ public class Painting : MonoBehaviour
         // Random.Range with ints excludes its upper bound, so the pick runs from index 2 to Length
         // - 2. Indices 0 and 1 stay for the control points, and the palette needs at least four
         // colours.
-        ellipse.Change_Color(0, paletteColors[Random.Range(2, paletteColors.Length - 1)]); ;
+        ellipse.Change_Color(0, paletteColors[Random.Range(2, paletteColors.Length - 1)]);
         ellipse.Change_Joins(0, true, 0, false, true, ellipsePenWidth, 0.1F, 0.001F);
         ellipse.Change_UV(0, Mathf.Infinity, true);
 
@@ -265,7 +265,7 @@ public class Painting : MonoBehaviour
 
         rectangle.Apply_Material(lineMaterial);
         rectangle.Change_Width(0, rectanglePenWidth);
-        rectangle.Change_Color(0, paletteColors[Random.Range(2, paletteColors.Length - 1)]); ;
+        rectangle.Change_Color(0, paletteColors[Random.Range(2, paletteColors.Length - 1)]);
         rectangle.Change_Joins(0, true, 0, false, true, rectanglePenWidth, 0.1F, 0.001F);
 
         // Taken after the border is drawn; if read before Draw_Game the mesh bounds would not yet
@@ -543,7 +543,7 @@ public class Painting : MonoBehaviour
                         {
                             ellipseShape += 1;
                             ellipse.Change_Width(ellipseShape, ellipsePenWidth);
-                            ellipse.Change_Color(ellipseShape, paletteColors[Random.Range(2, paletteColors.Length - 1)]); ;
+                            ellipse.Change_Color(ellipseShape, paletteColors[Random.Range(2, paletteColors.Length - 1)]);
                             ellipse.Change_Joins(ellipseShape, true, 0, false, true, ellipsePenWidth, 0.1F, 0.001F);
                             if (effect == Effect.Dash) ellipse.Change_UV(ellipseShape, 0, false);
                             else ellipse.Change_UV(ellipseShape, Mathf.Infinity, false);
@@ -642,7 +642,7 @@ public class Painting : MonoBehaviour
         {
             // The new tool is read back from the button label, so the label and the enum names
             // must stay in step.
-            primitive = (Primitive)System.Enum.Parse(typeof(Primitive), "p" + buttonPrimitiveText.ToString().Replace(" ", "_"));
+            primitive = (Primitive)System.Enum.Parse(typeof(Primitive), "p" + buttonPrimitiveText.Replace(" ", "_"));
 
             int primitiveTemp = (int)primitive;
             primitiveTemp += 1;
@@ -655,7 +655,7 @@ public class Painting : MonoBehaviour
 
         if (GUI.Button(new Rect(indentSize, indentSize, buttonSize, buttonSize / 2), buttonEffectText))
         {
-            effect = (Effect)System.Enum.Parse(typeof(Effect), buttonEffectText.ToString());
+            effect = (Effect)System.Enum.Parse(typeof(Effect), buttonEffectText);
 
             int effectTemp = (int)effect;
             effectTemp += 1;

@@ -32,7 +32,7 @@ public class PlayerDamageManager : MonoBehaviour {
 			if(hitSound.Length > 0)
 				AudioSource.PlayClipAtPoint(hitSound[Random.Range(0, hitSound.Length)], transform.position);
 			// do damage
-			hp -= (int)dm.damage;
+			hp -= dm.damage;
 			// Camera shake
 			GameManager.instance.ShakeCamera();
 			// update health GUI

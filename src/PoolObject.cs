@@ -18,6 +18,5 @@ public class PoolObject : MonoBehaviour {
 			Destroy(gameObject);    
 		//Sets this to not be destroyed when reloading scene
 		DontDestroyOnLoad(gameObject);
-		DontDestroyOnLoad(gameObject);
 	}
 }

@@ -19,7 +19,7 @@ public class ScriptUtility : MonoBehaviour {
 		if(int.TryParse(seconds, out sec)) {
 			sec = int.Parse(seconds);
 		}
-		int minute = (int)Mathf.Floor((float)(sec / 60));
+		int minute = sec / 60;
 		sec %= 60;
 		
 		string secTxt = string.Empty + sec;
@@ -45,7 +45,7 @@ public class ScriptUtility : MonoBehaviour {
 	}
 	public static bool GetBool(string name) {
 		// A missing key or any stored value other than 1 reads as false.
-		return PlayerPrefs.GetInt(name) == 1 ? true : false;
+		return PlayerPrefs.GetInt(name) == 1;
 	}
 	public static bool GetBool(string name, bool defaultValue) {
 		if(PlayerPrefs.HasKey(name)) {
