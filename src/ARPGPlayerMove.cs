@@ -171,19 +171,19 @@ public class ARPGPlayerMove : MonoBehaviour
 	
 	public static bool isMouseHovering (Vector3 pos, Rect rect, bool yFromBottom)
 	{
-		float width = Screen.height;
-		float i = pos.x;
+		float height = Screen.height;
+		float x = pos.x;
 		// Screen y points up, so subtracting from Screen.height converts it to Rect's top-down
 		// convention.
-		float j = width - pos.y;
+		float y = height - pos.y;
 		
 		if (yFromBottom == true)
 		{
 			// With yFromBottom, y 170 puts the top edge 170 px above the bottom, and the rect
 			// extends down from there. Rect is a struct, so the caller's guiRect is unchanged.
-			rect.y = width - rect.y;
+			rect.y = height - rect.y;
 		}
 		
-		return rect.Contains(new Vector2(i, j));
+		return rect.Contains(new Vector2(x, y));
 	}
 }

@@ -171,26 +171,26 @@ public class Navigation : MonoBehaviour {
 		camera.transform.position = position + new Vector3 (lenght, lenght, 0.0f) + offset;
 		camera.orthographic = false;
 
-		Vector3 near = new Vector3 (camera.transform.position.x, camera.transform.position.y, position.z);
+		Vector3 cameraPositionProject = new Vector3 (camera.transform.position.x, camera.transform.position.y, position.z);
 
-		Vector3 main = position - near;
-		float main_lenght = main.magnitude;
-		float distance = Mathf.Abs (offset.z);
-		float horizon = distance - height;
-		float horizonal = main_lenght - lenght;
-		float horizona = Mathf.Atan (horizonal / distance);
-		float angle = Mathf.Atan ((main_lenght + lenght) / horizon);
-		float angleme = angle - horizona;
-		float anglemeh = angleme / 2;
-		float angleh = Mathf.Atan (horizonal / horizon);
+		Vector3 projectBorderIntoCamera = position - cameraPositionProject;
+		float projectMagnitude = projectBorderIntoCamera.magnitude;
+		float cameraOffsetMagnitude = Mathf.Abs (offset.z);
+		float heightOffset = cameraOffsetMagnitude - height;
+		float radiusMagnitudeOffset = projectMagnitude - lenght;
+		float angle1 = Mathf.Atan (radiusMagnitudeOffset / cameraOffsetMagnitude);
+		float angle2 = Mathf.Atan ((projectMagnitude + lenght) / heightOffset);
+		float angleGeneral = angle2 - angle1;
+		float angleFieldOfView = angleGeneral / 2;
+		float angleBorder = Mathf.Atan (radiusMagnitudeOffset / heightOffset);
 
 		// On portrait screens the vertical angle is divided by the aspect so the grid also fits
 		// horizontally.
-		camera.fieldOfView = camera.aspect >= 1 ? angleme * Mathf.Rad2Deg : angleme * Mathf.Rad2Deg / camera.aspect;
-		camera.transform.LookAt (near + main.normalized * (distance * Mathf.Tan (horizona + anglemeh)), Vector3.back);
+		camera.fieldOfView = camera.aspect >= 1 ? angleGeneral * Mathf.Rad2Deg : angleGeneral * Mathf.Rad2Deg / camera.aspect;
+		camera.transform.LookAt (cameraPositionProject + projectBorderIntoCamera.normalized * (cameraOffsetMagnitude * Mathf.Tan (angle1 + angleFieldOfView)), Vector3.back);
 
-		camera.nearClipPlane = Mathf.Cos (anglemeh - (angleh - horizona)) * (horizon / Mathf.Cos (angleh));
-		camera.farClipPlane = distance / Mathf.Cos (angle) * Mathf.Cos (anglemeh);
+		camera.nearClipPlane = Mathf.Cos (angleFieldOfView - (angleBorder - angle1)) * (heightOffset / Mathf.Cos (angleBorder));
+		camera.farClipPlane = cameraOffsetMagnitude / Mathf.Cos (angle2) * Mathf.Cos (angleFieldOfView);
 	}
 
 	/// <summary>
@@ -547,12 +547,12 @@ public class Navigation : MonoBehaviour {
 	void OnGUI () {
 		// Buttons are sized from the shorter screen side in landscape, and from the height
 		// otherwise.
-		float width = this.cam.aspect >= 1 ? Screen.width : Screen.height;
-		float side = width * this.buttonScale;
-		float space = width * this.spaceScale;
+		float screen = this.cam.aspect >= 1 ? Screen.width : Screen.height;
+		float buttonSize = screen * this.buttonScale;
+		float indentSize = screen * this.spaceScale;
 
-		GUI.skin.button.fontSize = Mathf.CeilToInt (side * this.textScale);
-		if (GUI.Button (new Rect (Screen.width - side - space, space, side, side / 2), this.buttonCamText)) {
+		GUI.skin.button.fontSize = Mathf.CeilToInt (buttonSize * this.textScale);
+		if (GUI.Button (new Rect (Screen.width - buttonSize - indentSize, indentSize, buttonSize, buttonSize / 2), this.buttonCamText)) {
 			if (this.camIs2D) {
 				this.camIs2D = false;
 				this.buttonCamText = "Camera 2D";
@@ -562,7 +562,7 @@ public class Navigation : MonoBehaviour {
 			}
 		}
 
-		if (GUI.Button (new Rect ((Screen.width - side) / 2, Screen.height - side / 2 - space, side, side / 2), this.buttonPathText)) {
+		if (GUI.Button (new Rect ((Screen.width - buttonSize) / 2, Screen.height - buttonSize / 2 - indentSize, buttonSize, buttonSize / 2), this.buttonPathText)) {
 			if (this.pathIs3D) {
 				this.pathIs3D = false;
 				this.buttonPathText = "Path 3D";

@@ -419,13 +419,13 @@ public class Painting : MonoBehaviour
                                 float radiusX = ellipseMinDistance + Mathf.Abs(hit.point.x - ellipsePosition.Value.x);
                                 float radiusY = ellipseMinDistance + Mathf.Abs(hit.point.y - ellipsePosition.Value.y);
 
-                                float width = Mathf.Min(hit.point.x, ellipsePosition.Value.x);
-                                float height = Mathf.Min(hit.point.y, ellipsePosition.Value.y);
+                                float minPositionX = Mathf.Min(hit.point.x, ellipsePosition.Value.x);
+                                float minPositionY = Mathf.Min(hit.point.y, ellipsePosition.Value.y);
 
                                 // The size passed as width and height is the radius, so the
                                 // containment test is made on a box anchored at the lower-left of
                                 // the drag.
-                                if (BoundsContainsRect(bordersColliderBounds, width, height, radiusX, radiusY))
+                                if (BoundsContainsRect(bordersColliderBounds, minPositionX, minPositionY, radiusX, radiusY))
                                 {
                                     ellipse.Positions_Ellipse(ellipseShape, new Vector3(Mathf.Min(hit.point.x, ellipsePosition.Value.x),
                                                                       Mathf.Min(hit.point.y, ellipsePosition.Value.y), layerZ),

@@ -8,13 +8,13 @@ public class ScriptUtility : MonoBehaviour {
 	/// </summary>
 	public static string FormatTime(float time) {
 		
-		string min = ((int)Mathf.Round(time * 100)).ToString(format);
+		string hundredths = ((int)Mathf.Round(time * 100)).ToString(format);
 		// Pads to two digits so the last two are always hundredths. 0.05 gives "05", the seconds
 		// part is empty, TryParse fails and the result is "00:00.05".
-		if(min.Length <= 1)
-			min = "0" + min;
+		if(hundredths.Length <= 1)
+			hundredths = "0" + hundredths;
 		
-		string seconds = min.Substring(0, min.Length - 2);
+		string seconds = hundredths.Substring(0, hundredths.Length - 2);
 		int sec = 0;
 		if(int.TryParse(seconds, out sec)) {
 			sec = int.Parse(seconds);
@@ -29,7 +29,7 @@ public class ScriptUtility : MonoBehaviour {
 		if(minute < 10)
 			minTxt = "0" + minute;
 		
-		string milis = min.Substring(min.Length - 2);
+		string milis = hundredths.Substring(hundredths.Length - 2);
 		string result = minTxt + ":" + secTxt + "." + milis;
 		
 		return result;

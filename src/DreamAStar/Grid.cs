@@ -106,15 +106,15 @@ namespace DreamAStar
             Cell current;
             Node node;
             BinaryHeap heap = new BinaryHeap();
-            Cell hash = start;
-            Node shash = nodes[start.row][start.column];
+            Cell targetCell = start;
+            Node targetNode = nodes[start.row][start.column];
             bool found = false;
 
             // The start node's g stays 0 after the reset, so path costs count entered cells only,
             // not the start cell.
-            shash.h = shash.f = Manhattan(start, end);
-            heap.Push(hash, shash.f);
-            resetList.Add(shash);
+            targetNode.h = targetNode.f = Manhattan(start, end);
+            heap.Push(targetCell, targetNode.f);
+            resetList.Add(targetNode);
             while (heap.Size > 0)
             {
                 current = heap.Pop();
@@ -122,8 +122,8 @@ namespace DreamAStar
                 // The goal is accepted when popped, not when first reached, so its g is final.
                 if (current.row == end.row && current.column == end.column)
                 {
-                    hash = current;
-                    shash = node;
+                    targetCell = current;
+                    targetNode = node;
                     found = true;
                     break;
                 }
@@ -212,12 +212,12 @@ namespace DreamAStar
                         neighbour.f = g + neighbour.h;
                         if (closest)
                         {
-                            // shash starts as the start node, so the fallback target only changes
+                            // targetNode starts as the start node, so the fallback target only changes
                             // when a neighbour is strictly nearer or equally near but cheaper.
-                            if (neighbour.h < shash.h || (neighbour.h == shash.h && neighbour.g < shash.g))
+                            if (neighbour.h < targetNode.h || (neighbour.h == targetNode.h && neighbour.g < targetNode.g))
                             {
-                                hash = position;
-                                shash = neighbour;
+                                targetCell = position;
+                                targetNode = neighbour;
                             }
                         }
 
@@ -234,8 +234,8 @@ namespace DreamAStar
             List<Cell> list;
             if (found || closest)
             {
-                current = hash;
-                node = shash;
+                current = targetCell;
+                node = targetNode;
             }
             else return null;
             list = new List<Cell>(new Cell[] { current });
