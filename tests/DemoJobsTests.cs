@@ -1,4 +1,4 @@
-// J16..J18: the demo scenes driven through the host's commands.
+// The demo scenes driven through the host's commands.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J1..J15: the game's jobs, driven through the host's Menu and Level_1 scenes.
+// The game's jobs, driven through the host's Menu and Level_1 scenes.
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -48,7 +48,7 @@ static class G
 public class GameJobsTests
 {
 	[Fact]
-	public void J1_MenuButtonsSwitchPanelsOpenLinksQuitAndWaitForAShare () {
+	public void MenuButtonsSwitchPanelsOpenLinksQuitAndWaitForAShare () {
 		using (HostRun run = new HostRun ("Menu")) {
 			run.Do ("tap btn_Settings");
 			Assert.True (G.On ("Settings") && !G.On ("MainMenu"));
@@ -73,7 +73,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J2_ShopStripCentresTheDraggedPlaneWithItsOwnTextureAndPrice () {
+	public void ShopStripCentresTheDraggedPlaneWithItsOwnTextureAndPrice () {
 		using (HostRun run = new HostRun ("Menu")) {
 			run.Do ("tap btn_GoShop", "frames 3");
 			Assert.Equal ("PLANE 0", G.Text ("PlaneName"));
@@ -93,7 +93,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J3_BuyingAndSelectingAPlaneSavesItAndTheLevelUsesItsTexture () {
+	public void BuyingAndSelectingAPlaneSavesItAndTheLevelUsesItsTexture () {
 		using (HostRun run = new HostRun ("Menu", G.Credits (20000))) {
 			run.Do ("tap btn_GoShop", "frames 3");
 			G.Drag (run, -100).Do ("tap btn_Buy");
@@ -116,7 +116,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J4_LevelItemsShowPlayOrUnlockAndPlayStartsTheLevel () {
+	public void LevelItemsShowPlayOrUnlockAndPlayStartsTheLevel () {
 		using (HostRun run = new HostRun ("Menu", G.Credits (5000))) {
 			run.Do ("tap btn_LevelSelection", "frames 1");
 			Assert.True (G.On ("btn_Play_1") && !G.On ("btn_Unlock_1"));
@@ -136,7 +136,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J5_StartingALevelSpawnsThePlayerCameraInputAndEnemiesAndShowsTheTutorialOnce () {
+	public void StartingALevelSpawnsThePlayerCameraInputAndEnemiesAndShowsTheTutorialOnce () {
 		string data;
 		using (HostRun run = new HostRun ("Level_1")) {
 			data = run.data;
@@ -166,7 +166,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J6_DPadSteersFireShootsArrowsLightAndTheCameraFollows () {
+	public void DPadSteersFireShootsArrowsLightAndTheCameraFollows () {
 		using (HostRun run = G.Level ()) {
 			Transform p = PlaneController.instance.transform;
 			run.Do ("axis DPad 1", "axis Horizontal 1", "frames 25");
@@ -195,7 +195,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J7_FiveEnemiesFlyAndOneTouchingTheBoundaryReturnsToTheSafePoint () {
+	public void FiveEnemiesFlyAndOneTouchingTheBoundaryReturnsToTheSafePoint () {
 		using (HostRun run = G.Level ()) {
 			GameObject[] e = GameObject.FindGameObjectsWithTag ("Enemy");
 			Assert.Equal (5, e.Length);
@@ -221,7 +221,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J8_BulletsKillAnEnemyTheKillIsCountedHitsLowerHealthAndACrashEndsTheGame () {
+	public void BulletsKillAnEnemyTheKillIsCountedHitsLowerHealthAndACrashEndsTheGame () {
 		using (HostRun run = G.Level ()) {
 			Transform p = PlaneController.instance.transform;
 			GameObject e = GameObject.FindGameObjectsWithTag ("Enemy") [0];
@@ -251,7 +251,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J9_TurretTurnsToThePlayerInRangeAndItsMissilesHitIt () {
+	public void TurretTurnsToThePlayerInRangeAndItsMissilesHitIt () {
 		using (HostRun run = G.Level ()) {
 			PlaneController pc = PlaneController.instance;
 			pc.isStop = true;
@@ -265,7 +265,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J10_GameOverCountsCreditsUpSavesThemAndTheHighScoreAndSubmitsIt () {
+	public void GameOverCountsCreditsUpSavesThemAndTheHighScoreAndSubmitsIt () {
 		using (HostRun run = G.Level ()) {
 			run.Do ("frames 250");
 			G.Crash (run);
@@ -292,7 +292,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J11_PauseFreezesTimeResumeRestartAndMenuLeaveIt () {
+	public void PauseFreezesTimeResumeRestartAndMenuLeaveIt () {
 		using (HostRun run = G.Level ()) {
 			Transform p = PlaneController.instance.transform;
 			run.Do ("tap btn_Pause");
@@ -320,7 +320,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J12_LeaderboardButtonShowsTheBoardWhenConnectedElseConnects () {
+	public void LeaderboardButtonShowsTheBoardWhenConnectedElseConnects () {
 		using (HostRun run = new HostRun ("Menu")) {
 			run.Do ("tap btn_OpenLeaderboard");
 			Assert.Contains ("leaderboard: show YOUR_LEADERBOARD_ID", run.Output);
@@ -334,7 +334,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J13_ShareButtonsWriteAScreenshotAndOpenTheShareChooser () {
+	public void ShareButtonsWriteAScreenshotAndOpenTheShareChooser () {
 		using (HostRun run = new HostRun ("Menu")) {
 			run.Do ("tap btn_NativeShare", "frames 3");
 			string file = Path.Combine (run.data, "screenshot.png");
@@ -357,7 +357,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J14_BannerIsCreatedHiddenShownAtGameOverAndHiddenLeavingIt () {
+	public void BannerIsCreatedHiddenShownAtGameOverAndHiddenLeavingIt () {
 		using (HostRun run = G.Level ()) {
 			run.Do ("frames 10");
 			Assert.Contains ("ads: init banner YOUR_ADMOB_BANNER_UNIT_ID", run.Output);
@@ -373,7 +373,7 @@ public class GameJobsTests
 	}
 
 	[Fact]
-	public void J15_SceneEffectsSpinFadePulseDrawAndOutliveScenes () {
+	public void SceneEffectsSpinFadePulseDrawAndOutliveScenes () {
 		using (HostRun run = new HostRun ("Level_1")) {
 			PoolObject pool = PoolObject.instance;
 			run.Do ("frames 60");
