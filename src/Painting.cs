@@ -427,8 +427,7 @@ public class Painting : MonoBehaviour
                                 // the drag.
                                 if (BoundsContainsRect(bordersColliderBounds, minPositionX, minPositionY, radiusX, radiusY))
                                 {
-                                    ellipse.Positions_Ellipse(ellipseShape, new Vector3(Mathf.Min(hit.point.x, ellipsePosition.Value.x),
-                                                                      Mathf.Min(hit.point.y, ellipsePosition.Value.y), layerZ),
+                                    ellipse.Positions_Ellipse(ellipseShape, new Vector3(minPositionX, minPositionY, layerZ),
                                                                       radiusX, radiusY,
                                                                       Mathf.CeilToInt(radiusX * 2) + Mathf.CeilToInt(radiusY * 2));
                                     ellipse.Draw_Game();
@@ -454,8 +453,7 @@ public class Painting : MonoBehaviour
                                 {
                                     // A new rectangle that would leave the frame is not redrawn,
                                     // so the last valid shape stays on screen.
-                                    rectangle.Positions_Rectangle(rectangleShape, new Vector3(Mathf.Min(hit.point.x, rectanglePosition.Value.x),
-                                                                          Mathf.Min(hit.point.y, rectanglePosition.Value.y), layerZ), width, height);
+                                    rectangle.Positions_Rectangle(rectangleShape, new Vector3(minPositionX, minPositionY, layerZ), width, height);
 
                                     rectangle.Draw_Game();
                                 }
